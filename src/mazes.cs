@@ -225,8 +225,7 @@ namespace BasicMaze
         /// </summary>
         public bool isWalled(int pathKey)
         {
-            bool wall = _walls[pathKey];
-            return wall;
+            return _walls[pathKey];
         }
 
         /// <summary>

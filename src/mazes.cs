@@ -113,8 +113,8 @@ namespace BasicMaze
                     // The last entry is the current cell, so after removing it the new last entry
                     // is the cell to resume from.
                     path.RemoveAt(path.Count - 1);                                                              // We're removing the dead end, so we delete the last entry
-                    currentXCell = path.ElementAt<Position>(path.Count - 1).XPosition;                          // Get the next backtracked Cell
-                    currentYCell = path.ElementAt<Position>(path.Count - 1).YPosition;
+                    currentXCell = path.ElementAt(path.Count - 1).XPosition;                                    // Get the next backtracked Cell
+                    currentYCell = path.ElementAt(path.Count - 1).YPosition;
 
                     // Keeps the distance in step with the shortened path, so the next new cell
                     // gets the distance of its parent plus one.
